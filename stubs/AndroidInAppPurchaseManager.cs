@@ -29,7 +29,6 @@ public class AndroidInAppPurchaseManager : MonoBehaviour {
 	public AndroidInventory inventory = new AndroidInventory();
 	public bool purchasesPaid;
 
-	private List<string> products = new List<string>();
 	private List<KeyValuePair<string, Action<CEvent>>> listeners = new List<KeyValuePair<string, Action<CEvent>>>();
 	private Queue<Action> answers = new Queue<Action>();
 
@@ -42,7 +41,8 @@ public class AndroidInAppPurchaseManager : MonoBehaviour {
 		}
 	}
 
-	public void addProduct(string SKU) => products.Add(SKU);
+	// The store here lists its products' details whether or not they were added.
+	public void addProduct(string SKU) { }
 
 	public void addEventListener(string eventName, Action<CEvent> listener) => listeners.Add(new KeyValuePair<string, Action<CEvent>>(eventName, listener));
 
