@@ -19,7 +19,7 @@ public class InputManager : MonoBehaviour {
 	/// Static so the static RecalculatePoz can read and write them; shared by every InputManager
 	/// instance.
 	/// </summary>
-	private static Vector3 currentPositon;
+	private static Vector3 currentPosition;
 	private static Vector3 offset;
 	private static Vector3 screenPoint;
 	
@@ -37,21 +37,21 @@ public class InputManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Must run at press time, after currentPositon holds the press position, so the swipe offset
+    /// Must run at press time, after currentPosition holds the press position, so the swipe offset
     /// is taken from where the finger went down.
     /// </summary>
     public static void RecalculatePoz()
     {
         screenPoint = Camera.main.ScreenToWorldPoint(GUIManager.Instance.menuShopBars.transform.localPosition);
 		
-        offset = GUIManager.Instance.menuShopBars.transform.localPosition - Camera.main.ScreenToWorldPoint(new Vector3(screenPoint.x, currentPositon.y, screenPoint.z));
+        offset = GUIManager.Instance.menuShopBars.transform.localPosition - Camera.main.ScreenToWorldPoint(new Vector3(screenPoint.x, currentPosition.y, screenPoint.z));
 	}
 
 	private void GetClicks() {
 		// While the shop is hidden the position is not tracked, so a later swipe offset uses the
 		// last position seen while it was shown.
 		if(!GUIManager.Instance.shopHidden) {
-			currentPositon = Input.mousePosition;
+			currentPosition = Input.mousePosition;
 		}
 		if(Input.GetMouseButtonDown(0)) {
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -105,7 +105,7 @@ public class InputManager : MonoBehaviour {
 
 		// Only a mostly vertical drag that began on ShopSwipe moves the shop.
 		if(doMove && Input.GetMouseButton(0) && (Mathf.Abs(Input.GetAxis("Mouse Y")) > Mathf.Abs(Input.GetAxis("Mouse X"))) ) {
-			GUIManager.Instance.MoveShop(currentPositon, screenPoint, offset);
+			GUIManager.Instance.MoveShop(currentPosition, screenPoint, offset);
 		}
 	}
 
@@ -115,7 +115,7 @@ public class InputManager : MonoBehaviour {
 		// All touches share one button and doMove, so with several fingers the last touch
 		// processed wins.
 		foreach (Touch touch in Input.touches) {
-			currentPositon = touch.position;		
+			currentPosition = touch.position;		
 			if (touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled) {
 				ray = Camera.main.ScreenPointToRay(touch.position);
 				if(Physics.Raycast(ray, out hit, Mathf.Infinity, mask)) {
@@ -159,7 +159,7 @@ public class InputManager : MonoBehaviour {
 			if (touch.phase == TouchPhase.Moved && touch.phase != TouchPhase.Canceled) {
 				touchDeltaPosition = touch.deltaPosition;
 				if(doMove && Mathf.Abs(touchDeltaPosition.x) < Mathf.Abs(touchDeltaPosition.y)) {
-					GUIManager.Instance.MoveShop(currentPositon, screenPoint, offset);
+					GUIManager.Instance.MoveShop(currentPosition, screenPoint, offset);
 				}
 			}
 		}
